@@ -1,7 +1,9 @@
 /*
- * Department entity keyed by DepartmentCode with a required name of at most 100 characters;
+ * Department entity keyed by DepartmentId with a required name of at most 100 characters;
  * ItemMasters lists the items whose DepartmentCode points here.
  */
+using AppOne.Data;
+using Microsoft.EntityFrameworkCore;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -10,7 +12,7 @@ namespace AppOne.Models
     public class Department
     {
         [Key]
-        public int DepartmentCode { get; set; }
+        public int DepartmentId { get; set; }
 
         [Required]
         [StringLength(100)]
@@ -28,6 +30,8 @@ namespace AppOne.Models
         /// <summary>
         /// Filled by EF Core only when loaded, e.g. with Include.
         /// </summary>
-        public ICollection<ItemMaster> ItemMasters { get; set; }
+        public ICollection<Item> ItemMasters { get; set; }
+
+        public static Task<List<Department>> GetAsync() => Context.Query(db => db.Departments.ToListAsync());
     }
 }

@@ -32,7 +32,7 @@ namespace AppOne.Models
         public int ItemMasterId { get; set; }
 
         [ForeignKey("ItemMasterId")]
-        public ItemMaster ItemMaster { get; set; }
+        public Item ItemMaster { get; set; }
 
         [Required]
         public int Quantity { get; set; }

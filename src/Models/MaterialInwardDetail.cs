@@ -3,6 +3,8 @@
  * MaterialInwardMasterId and names a category, item and department by key. Every ForeignKey
  * attribute names its scalar key, so EF Core uses those ints as the relationship columns.
  */
+using AppOne.Data;
+using Microsoft.EntityFrameworkCore;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -26,31 +28,33 @@ namespace AppOne.Models
         public int ItemCategoryId { get; set; }
 
         [Required]
-        public int ItemMasterId { get; set; }
+        public int ItemsId { get; set; }
 
         /// <summary>
-        /// Quantity, Rate and Amount are double here, unlike the int and decimal used in
-        /// MaterialInventory, so values moved between the two need conversion.
+        /// Quantity and RateOfUnit are nullable decimals and Amount a double, unlike the int and
+        /// decimal used in MaterialInventory, so values moved between the two need conversion.
         /// </summary>
         [Required]
-        public double Quantity { get; set; }
+        public decimal? Quantity { get; set; }
 
         [Required]
-        public double Rate { get; set; }
+        public decimal? RateOfUnit { get; set; }
 
         public double Amount { get; set; }
 
         [Required]
         public int DepartmentCode { get; set; }
 
+        public int Passforsave { get; set; }
+
        [ForeignKey("MaterialInwardMasterId")]
         public MaterialInwardMaster MaterialInwardMaster { get; set; }
 
         [ForeignKey("ItemCategoryId")]
-        public ItemCategory ItemCategory { get; set; }
+        public Category ItemCategory { get; set; }
 
-        [ForeignKey("ItemMasterId")]
-        public ItemMaster ItemMaster { get; set; }
+        [ForeignKey("ItemsId")]
+        public Item Items { get; set; }
 
         [ForeignKey("DepartmentCode")]
         public Department Department { get; set; }
@@ -61,5 +65,11 @@ namespace AppOne.Models
         /// </summary>
         [MaxLength(50)]
         public string? UnitOfMeasurement { get; set; } // This maps to the database column
+
+        public static Task<MaterialInwardDetail?> GetByIdAsync(int id) => Context.Query(db => db.MaterialInwardDetails.FindAsync(id).AsTask());
+
+        public Task InsertAsync() => Context.Save(this, EntityState.Added);
+
+        public Task DeleteAsync() => Context.Save(this, EntityState.Deleted);
     }
 }

@@ -3,6 +3,8 @@
  * transaction type, plus its line items in MaterialInwardDetails. Each detail row points back
  * through MaterialInwardMasterId, so that collection is the inverse side of that key.
  */
+using AppOne.Data;
+using Microsoft.EntityFrameworkCore;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema; // Ensure this is included for ForeignKey
 
@@ -20,22 +22,19 @@ namespace AppOne.Models
         public int TransactionTypeId { get; set; }
 
         /// <summary>
-        /// Required also rejects empty or whitespace-only strings during model validation.
+        /// Not required from the form: the Create action assigns it from the transaction type.
         /// </summary>
-        [Required]
         [StringLength(10)]
         public string Prefix { get; set; }  // 'D', 'I', 'T', 'R'
 
         [Required]
-        [StringLength(50)]
-        public string VoucherNumber { get; set; }
+        public int VoucherNumber { get; set; }
 
         [Required]
-        public DateTime Date { get; set; }
+        public DateOnly Date { get; set; }
 
         [Required]
-        [StringLength(100)]
-        public string Party { get; set; }
+        public int Party { get; set; }
 
         [Required]
         public int DepartmentCode { get; set; }
@@ -44,10 +43,27 @@ namespace AppOne.Models
         [ForeignKey("TransactionTypeId")]
         public TransactionType TransactionType { get; set; }
         [ForeignKey("DepartmentCode")]
-        public Department Department { get; set; }  // Navigation for DepartmentCode
+        public Department DepartmentCodeNavigation { get; set; }  // Navigation for DepartmentCode
+        [ForeignKey("Party")]
+        public DependentOrg PartyNavigation { get; set; }
         /// <summary>
         /// Null until the details are loaded, e.g. with Include.
         /// </summary>
         public ICollection<MaterialInwardDetail> MaterialInwardDetails { get; set; }
+
+        public static Task<List<MaterialInwardMaster>> GetAsync() => Context.Query(db => db.MaterialInwardMasters
+            .Include(m => m.PartyNavigation).Include(m => m.DepartmentCodeNavigation).Include(m => m.TransactionType)
+            .ToListAsync());
+
+        public static Task<MaterialInwardMaster?> GetByIdAsync(int id) => Context.Query(db => db.MaterialInwardMasters
+            .Include(m => m.MaterialInwardDetails).ThenInclude(d => d.Items)
+            .Include(m => m.MaterialInwardDetails).ThenInclude(d => d.ItemCategory)
+            .FirstOrDefaultAsync(m => m.MaterialInwardMasterId == id));
+
+        public Task InsertAsync() => Context.Save(this, EntityState.Added);
+
+        public Task UpdateAsync() => Context.Save(this, EntityState.Modified);
+
+        public Task DeleteAsync() => Context.Save(this, EntityState.Deleted);
     }
 }

@@ -1,6 +1,8 @@
 /*
  * Lookup of transaction kinds, each with a required code, name and a single-character sign.
  */
+using AppOne.Data;
+using Microsoft.EntityFrameworkCore;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
@@ -25,6 +27,16 @@ namespace AppOne.Models
         public string Operator { get; set; } // "+" or "-"
 
         public string? Aaonymn { get; set; }
+
+        public static Task<List<TransactionType>> GetAsync() => Context.Query(db => db.TransactionTypes.ToListAsync());
+
+        public static Task<TransactionType?> GetByIdAsync(int id) => Context.Query(db => db.TransactionTypes.FindAsync(id).AsTask());
+
+        public Task InsertAsync() => Context.Save(this, EntityState.Added);
+
+        public Task UpdateAsync() => Context.Save(this, EntityState.Modified);
+
+        public Task DeleteAsync() => Context.Save(this, EntityState.Deleted);
     }
 
 }

@@ -2,15 +2,17 @@
  * Item master entity linking each item to a department, a category and a transaction type through
  * integer keys, each paired with an optional navigation that EF Core fills when loaded.
  */
+using AppOne.Data;
+using Microsoft.EntityFrameworkCore;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace AppOne.Models
 {
-    public class ItemMaster
+    public class Item
     {
         [Key]
-        public int ItemMasterId { get; set; }
+        public int ItemsId { get; set; }
 
         [Required]
         [StringLength(100)]
@@ -21,20 +23,23 @@ namespace AppOne.Models
         public int DepartmentCode { get; set; }
         public Department? Department { get; set; }
 
-        [ForeignKey("ItemCategory")]
+        [ForeignKey("Category")]
         [Required]
         public int ItemCategoryId { get; set; }
-        public ItemCategory? ItemCategory { get; set; }
+        public Category? Category { get; set; }
 
         public int? Quantity { get; set; }
 
         /// <summary>
-        /// A null Rate passes validation, since Range skips null values.
+        /// A null ItemRate passes validation, since Range skips null values.
         /// </summary>
         [Range(0, double.MaxValue, ErrorMessage = "Rate must be a non-negative value")]
-        public decimal? Rate { get; set; }
+        public decimal? ItemRate { get; set; }
 
         public decimal? MinimumOrderQuantity { get; set; }
+
+        [StringLength(20)]
+        public string? MeasurementUnit { get; set; }
 
         /// <summary>
         /// A non-nullable int key makes this link required under EF Core conventions even without
@@ -43,5 +48,9 @@ namespace AppOne.Models
         [ForeignKey("TransactionType")]
         public int TransactionTypeId { get; set; }
         public TransactionType? TransactionType { get; set; }
+
+        public static Task<List<Item>> GetAsync() => Context.Query(db => db.Items.ToListAsync());
+
+        public static Task<Item?> GetByIdAsync(int id) => Context.Query(db => db.Items.FindAsync(id).AsTask());
     }
 }
