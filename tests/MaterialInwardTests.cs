@@ -36,6 +36,10 @@ namespace AppOne.Tests
         [Fact]
         public async Task CreateNumbersPastTheHighestTakesTheTypeCodeAndOpensEdit()
         {
+            var form = await app.Client.GetStringAsync("/MaterialInward/Create");
+            Assert.Contains("<option value=\"2\">I</option>", form);
+            Assert.Contains("<option value=\"2\">North Depot</option>", form);
+            Assert.Contains("<option value=\"2\">Maintenance</option>", form);
             await AppFactory.Voucher(1, 1, 1);
             var highest = (await MaterialInwardMaster.GetAsync()).Max(m => m.VoucherNumber);
 

@@ -28,7 +28,7 @@ namespace AppOne.Controllers
         }
 
         // GET: MaterialInward/Create
-        public IActionResult Create()
+        public async Task<IActionResult> Create()
         {
             // A blank header pre-filled with today's date from the server's local clock; the
             // voucher number and prefix are left for the POST action to assign.
@@ -36,6 +36,9 @@ namespace AppOne.Controllers
             {
                 Date = DateOnly.FromDateTime(DateTime.Now)
             };
+            ViewData["Party"] = new SelectList(await DependentOrg.GetAsync(), "DepndentOrgnameId", "DependentOrgname", materialInwardMaster.Party);
+            ViewData["DepartmentCode"] = new SelectList(await Department.GetAsync(), "DepartmentId", "DepartmentName", materialInwardMaster.DepartmentCode);
+            ViewData["TransactionTypeId"] = new SelectList(await TransactionType.GetAsync(), "TransactionTypeId", "TransactionTypeCode", materialInwardMaster.TransactionTypeId);
             return View(materialInwardMaster);
         }
 
@@ -184,9 +187,9 @@ namespace AppOne.Controllers
             detail.Passforsave = 0;
 
             // Safety net: resolve rate server-side from database
-            if (detail.RateOfUnit <= 0 && detail.ItemsId > 0)
+            if ((detail.RateOfUnit ?? 0) <= 0 && detail.ItemsId > 0)
             {
-                // Runs only when the posted rate is zero or negative and an item was chosen. The
+                // Runs only when the posted rate is empty, zero or negative and an item was chosen. The
                 // catalogue rate replaces it, or 0 when the item has none: a line posted with rate
                 // 0 for an item rated 12.50 is stored at 12.50, while a posted rate of 9 is kept
                 // as given.

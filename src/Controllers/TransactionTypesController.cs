@@ -97,7 +97,11 @@ namespace AppOne.Controllers
                 }
                 catch (Exception)
                 {
-                    // Any update failure, not only a missing row, is answered with 404.
+                    // A row that no longer exists is answered with 404; any other failure is rethrown.
+                    if (await TransactionType.GetByIdAsync(id) != null)
+                    {
+                        throw;
+                    }
                     return NotFound();
                 }
                 return RedirectToAction(nameof(Index));
