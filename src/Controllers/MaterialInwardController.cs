@@ -189,10 +189,10 @@ namespace AppOne.Controllers
             // Safety net: resolve rate server-side from database
             if ((detail.RateOfUnit ?? 0) <= 0 && detail.ItemsId > 0)
             {
-                // Runs only when the posted rate is empty, zero or negative and an item was chosen. The
-                // catalogue rate replaces it, or 0 when the item has none: a line posted with rate
-                // 0 for an item rated 12.50 is stored at 12.50, while a posted rate of 9 is kept
-                // as given.
+                // Runs only when the posted rate is empty, zero or negative and an item was chosen.
+                // The catalogue rate replaces it, or 0 when the item has none: a line posted with
+                // rate 0 for an item rated 12.50 is stored at 12.50, while a posted rate of 9 is
+                // kept as given.
                 var item = await Item.GetByIdAsync(detail.ItemsId);
                 if (item != null)
                     detail.RateOfUnit = item.ItemRate ?? 0;
