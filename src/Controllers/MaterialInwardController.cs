@@ -57,10 +57,10 @@ namespace AppOne.Controllers
                 // The next voucher number is one past the highest across all stored headers,
                 // whatever their transaction type or prefix: with headers numbered 3 and 7 the new
                 // one gets 8, and with none it gets 1.
-                var lastVoucher = await MaterialInwardMaster.GetAsync();
+                var vouchers = await MaterialInwardMaster.GetAsync();
                 // Max throws on an empty sequence, so the empty case is handled first and falls
                 // back to 0.
-                var maxVoucherNumber = lastVoucher.Count > 0 ? lastVoucher.Max(m => m.VoucherNumber) : 0;
+                var maxVoucherNumber = vouchers.Count > 0 ? vouchers.Max(m => m.VoucherNumber) : 0;
 
                 materialInwardMaster.VoucherNumber = maxVoucherNumber + 1;
                 // The prefix copies the chosen transaction type's code; when no type is found for
