@@ -36,11 +36,10 @@ namespace AppOne.Controllers
         {
             // ── Load filter dropdown lists ────────────────────────
 
-            var allOrgs = await DependentOrg.GetAsync();
             // The organisation list gets no placeholder entry, so its filter below is skipped only
             // on a blank value, not on "--".
             ViewData["DependentOrganizationNames"] = new SelectList(
-                allOrgs.Select(o => o.DependentOrgname).Where(p => p != null),
+                (await DependentOrg.GetAsync()).Select(o => o.DependentOrgname).Where(p => p != null),
                 "Party");
 
             // Include a blank "-- All --" option for Department
@@ -62,8 +61,7 @@ namespace AppOne.Controllers
             ViewData["TransactionTypes"] = new SelectList(transactionTypes, "TransactionType");
 
             // Include a blank "-- All --" option for Category
-            var allCategories = await Category.GetAsync();
-            var categories = allCategories
+            var categories = (await Category.GetAsync())
                 .Select(c => c.CategoryName)
                 .Where(n => n != null)
                 .ToList();
